@@ -50,7 +50,7 @@ namespace FurnaceFun1
 			this.button1.TabIndex = 0;
 			this.button1.Text = "UNDO";
 			this.button1.UseVisualStyleBackColor = true;
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.button1.MouseClick += new System.Windows.Forms.MouseEventHandler(this.button1_Click);
 			this.button1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.button1_KeyDown);
 			// 
 			// button2
@@ -61,7 +61,7 @@ namespace FurnaceFun1
 			this.button2.TabIndex = 1;
 			this.button2.Text = "RESET";
 			this.button2.UseVisualStyleBackColor = true;
-			this.button2.Click += new System.EventHandler(this.button2_Click);
+			this.button2.MouseClick += new System.Windows.Forms.MouseEventHandler(this.button2_Click);
 			// 
 			// panel1
 			// 
@@ -145,7 +145,7 @@ namespace FurnaceFun1
 			this.button3.TabIndex = 5;
 			this.button3.Text = "DOUBLE";
 			this.button3.UseVisualStyleBackColor = true;
-			this.button3.Click += new System.EventHandler(this.button3_Click);
+			this.button3.MouseClick += new System.Windows.Forms.MouseEventHandler(this.button3_Click);
 			// 
 			// label2
 			// 
@@ -164,7 +164,7 @@ namespace FurnaceFun1
 			this.button4.TabIndex = 7;
 			this.button4.Text = "ADVANCED";
 			this.button4.UseVisualStyleBackColor = true;
-			this.button4.Click += new System.EventHandler(this.button4_Click);
+			this.button4.MouseClick += new System.Windows.Forms.MouseEventHandler(this.button4_Click);
 			// 
 			// button5
 			// 
@@ -174,7 +174,7 @@ namespace FurnaceFun1
 			this.button5.TabIndex = 8;
 			this.button5.Text = "QUESTIONS";
 			this.button5.UseVisualStyleBackColor = true;
-			this.button5.Click += new System.EventHandler(this.button5_Click);
+			this.button5.MouseClick += new System.Windows.Forms.MouseEventHandler(this.button5_Click);
 			// 
 			// invisibleButton
 			// 
@@ -342,7 +342,7 @@ namespace FurnaceFun1
 			if (displayQuestions)
 			{
 				quietGrunty = true;
-				button5.PerformClick();
+				button5_Click(button5, EventArgs.Empty);
 				return;
 			}
 			panel1CombiClick(sender, e);
@@ -362,7 +362,7 @@ namespace FurnaceFun1
 			if (displayQuestions)
 			{
 				quietGrunty = true;
-				button5.PerformClick();
+				button5_Click(button5, EventArgs.Empty);
 				return;
 			}
 			if (doubleClickMode == false)
@@ -438,7 +438,7 @@ namespace FurnaceFun1
 		public void triggerToggleQuestions()
 		{
 			quietGrunty = true;
-			button5.PerformClick();
+			button5_Click(button5, EventArgs.Empty);
 		}
 
 		void addKnownInfo(int question, int answer, bool known)
