@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -46,7 +47,7 @@ namespace FurnaceFun1.Tests
 			Press(dialog, "DEATH SQUARE");
 			Form1.searchString = "";
 			Type("MY HAIR");
-			Assert.Equal(Get<System.Collections.Generic.List<byte>>("minAnswers")[1], Underlined(1));
+			Assert.Equal(Get<List<byte>>("minAnswers")[1], Underlined(1));
 		}
 
 		[Fact]

@@ -55,7 +55,7 @@ namespace FurnaceFun1.Tests
 		[Fact]
 		public void KeysPassThroughWhileThePatternBoxHasTheFocus()
 		{
-			Get<MessageFilter>("messageFilter").Enabled = false;
+			Get<TextBox>("textBox1").Focus();
 			Assert.False(Press(Keys.A));
 			Assert.False(Press(Keys.Left));
 			Assert.Equal("", Form1.searchString);
