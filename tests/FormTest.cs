@@ -39,10 +39,10 @@ namespace FurnaceFun1.Tests
 		}
 
 		//A mouse click as Mono and Windows raise it
-		protected static void MouseClick(Control control, MouseButtons button = MouseButtons.Left)
+		protected static void MouseClick(Control control)
 		{
 			typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(control, new object[] { new MouseEventArgs(button, 1, 5, 5, 0) });
+				.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
 		}
 
 		//A double click on the table, on an answer of a question
