@@ -26,7 +26,7 @@ namespace FurnaceFun1
         public static void mciSendStringNoRet(string command, StringBuilder buffer, int bufferSize, nint hwndCallback)
         {
             int result = 0;
-            result = mciSendString("open C:\\Users}Norsario\\DOCUME~1\\VISUAL~1\\Projects\\FURNAC~2\\FURNAC~1\\bin\\Release\\wav\\brent.wav alias Brentbrent.wav", buffer, 0, (nint)0);
+            result = mciSendString(command, buffer, bufferSize, hwndCallback);
             System.Console.WriteLine("here is my result: {0}", result);
         }
    

@@ -12,6 +12,12 @@ int mciSendString(const char *command, char *buffer, int bufferSize, void *hwndC
 	return 0;
 }
 
+/* the ANSI name that Windows exports, which EternalBackgroundThread names */
+int mciSendStringA(const char *command, char *buffer, int bufferSize, void *hwndCallback)
+{
+	return mciSendString(command, buffer, bufferSize, hwndCallback);
+}
+
 /* Linux has no short names: the path is copied as it is */
 int GetShortPathName(const char *path, char *shortPath, int shortPathLength)
 {
