@@ -25,8 +25,7 @@ namespace FurnaceFun1
 
         public static void mciSendStringNoRet(string command, StringBuilder buffer, int bufferSize, nint hwndCallback)
         {
-            int result = 0;
-            result = mciSendString(command, buffer, bufferSize, hwndCallback);
+            int result = mciSendString(command, buffer, bufferSize, hwndCallback);
             System.Console.WriteLine("here is my result: {0}", result);
         }
    
@@ -53,7 +52,7 @@ namespace FurnaceFun1
                 new ThreadStart(
                     () =>
                     {
-                        EternalBackGroundLoop();
+                        EternalBackgroundLoop();
                     }
                 )
             );
@@ -84,7 +83,7 @@ namespace FurnaceFun1
                 actionsListMutex.ReleaseMutex();
             }
         }
-        private static void EternalBackGroundLoop()
+        private static void EternalBackgroundLoop()
         {
             Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-us");
             do
