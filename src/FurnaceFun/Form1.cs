@@ -16,8 +16,8 @@ namespace FurnaceFun1
 		[DllImport("user32.dll")]
 		extern static IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
-		[System.Runtime.InteropServices.DllImport("winmm.dll")]
-		private static extern int mciSendString(string command, System.Text.StringBuilder buffer, int bufferSize, IntPtr hwndCallback);
+		[DllImport("winmm.dll")]
+		private static extern int mciSendString(string command, StringBuilder buffer, int bufferSize, IntPtr hwndCallback);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Auto)]
 		public static extern int GetShortPathName([MarshalAs(UnmanagedType.LPTStr)]string path, [MarshalAs(UnmanagedType.LPTStr)]StringBuilder shortPath, int shortPathLength);
@@ -100,7 +100,7 @@ namespace FurnaceFun1
 				if (mod == 0 || bytesSuccessfullyRead == 0)
 				{
 					string s = pattern.Substring(lettersRead, 2);
-					b = Convert.ToByte(pattern.Substring(lettersRead, 2), 16);
+					b = Convert.ToByte(s, 16);
 					if (debugging)
 					{
 						Console.WriteLine("b is {0}, from {1}", b, s);
@@ -386,11 +386,9 @@ namespace FurnaceFun1
 			};
 
 			questionsMod = new List<string>();
-			string tmp;
 			for (int a = 0; a < 30; a++)
 			{
-				tmp = questions[a];
-				questionsMod.Add(tmp.ToUpper());
+				questionsMod.Add(questions[a].ToUpper());
 			}
 
 			//Convert to uppercase for searching
