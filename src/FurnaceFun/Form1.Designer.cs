@@ -232,10 +232,10 @@ namespace FurnaceFun1
 		void BufferedRefresh()
 		{
 			var graphicPoint = new PointF(0, 0);
-			var pen = new SolidBrush(Color.Black);
-			using (var backwardsGraphics = Graphics.FromImage(buffer))
+			var brush = new SolidBrush(Color.Black);
+			using (var bufferGraphics = Graphics.FromImage(buffer))
 			{
-				backwardsGraphics.Clear(panel1.BackColor);
+				bufferGraphics.Clear(panel1.BackColor);
 				if (bkfont == null)
 				{
 					FontFamily[] families = null;
@@ -251,7 +251,7 @@ namespace FurnaceFun1
 						bkfont = new Font("Comic Sans MS", 12, FontStyle.Bold, GraphicsUnit.Pixel);
 					}
 				}
-				backwardsGraphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
+				bufferGraphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
 
 				var stringFormat = new StringFormat();
 				var questionOrAnswer = "";
@@ -266,9 +266,9 @@ namespace FurnaceFun1
 
 						if (y != 0xFF)
 						{
-							pen.Color = getItemColor(x, y);
+							brush.Color = getItemColor(x, y);
 							questionOrAnswer = answers[x][y];
-							backwardsGraphics.DrawString(questionOrAnswer.ToUpper(), bkfont, pen, graphicPoint, stringFormat);
+							bufferGraphics.DrawString(questionOrAnswer.ToUpper(), bkfont, brush, graphicPoint, stringFormat);
 						}
 					}
 				}
@@ -280,7 +280,7 @@ namespace FurnaceFun1
 					for (int y = 0; y < 30; y++)
 					{
 						questionOrAnswer = questions[y];
-						backwardsGraphics.DrawString(questionOrAnswer.ToUpper(), bkfont, pen, graphicPoint, stringFormat);
+						bufferGraphics.DrawString(questionOrAnswer.ToUpper(), bkfont, brush, graphicPoint, stringFormat);
 						graphicPoint.Y += verspacing;
 					}
 				}
@@ -294,15 +294,15 @@ namespace FurnaceFun1
 						{
 							graphicPoint.X += horspacing;
 							questionOrAnswer = string.Format(new CultureInfo("en-US"), "{0,35}:{1:0.0}", answers[y][x], (float)counters[y][x] / (float)validPatternCount * 100);
-							pen.Color = getItemColor(y, x);
-							backwardsGraphics.DrawString(questionOrAnswer.ToUpper(), bkfont, pen, graphicPoint, stringFormat);
+							brush.Color = getItemColor(y, x);
+							bufferGraphics.DrawString(questionOrAnswer.ToUpper(), bkfont, brush, graphicPoint, stringFormat);
 						}
 						graphicPoint.Y += verspacing;
 					}
 					questionOrAnswer = $"Remaining Patterns: {validPatternCount}";
-					pen.Color = Color.Black;
+					brush.Color = Color.Black;
 					graphicPoint.Y += verspacing;
-					backwardsGraphics.DrawString(questionOrAnswer.ToUpper(), bkfont, pen, graphicPoint, stringFormat);
+					bufferGraphics.DrawString(questionOrAnswer.ToUpper(), bkfont, brush, graphicPoint, stringFormat);
 				}
 			}
 			panel1.Refresh();
@@ -376,12 +376,12 @@ namespace FurnaceFun1
 			var mouseEvent = (MouseEventArgs)(e);
 			int x = (mouseEvent.X - 20) / horspacing;
 			int y = (mouseEvent.Y) / verspacing;
-			int previousvalidpatterncound = validPatternCount;
+			int previousValidPatternCount = validPatternCount;
 			if (y >= 0 && y < 30 && x >= 0 && x < 3)
 			{
 				addKnownInfo(y, x, mouseEvent.Button == MouseButtons.Left);
 				ReCount();
-				if (previousvalidpatterncound >= validPatternCount)
+				if (previousValidPatternCount >= validPatternCount)
 				{
 					if (validPatternCount == 0)
 						playSound("wrong.wav");
@@ -671,14 +671,14 @@ namespace FurnaceFun1
 						//if the bgm fails to play we just go on without it
 					}
 
-					string currentdir = "wav\\select.wav";
+					string wavPath = "wav\\select.wav";
 
-					currentdir = Path.GetFullPath(currentdir);
+					wavPath = Path.GetFullPath(wavPath);
 					retStr.Length = 0;
-					GetShortPathName(currentdir, retStr, retStr.Capacity);
-					currentdir = retStr.ToString();
+					GetShortPathName(wavPath, retStr, retStr.Capacity);
+					wavPath = retStr.ToString();
 					retStr.Length = 0;
-					result = preMciSendString(@"open " + currentdir + " type " + mciOpenType + " alias Brent" + fileName, retStr, 0, IntPtr.Zero);
+					result = preMciSendString(@"open " + wavPath + " type " + mciOpenType + " alias Brent" + fileName, retStr, 0, IntPtr.Zero);
 
 				}
 				else
@@ -690,16 +690,16 @@ namespace FurnaceFun1
 					}
 					else
 					{
-						string currentdir = "wav\\" + fileName;
-						currentdir = Path.GetFullPath(currentdir);
+						string wavPath = "wav\\" + fileName;
+						wavPath = Path.GetFullPath(wavPath);
 						retStr.Length = 0;
-						GetShortPathName(currentdir, retStr, retStr.Capacity);
-						currentdir = retStr.ToString();
+						GetShortPathName(wavPath, retStr, retStr.Capacity);
+						wavPath = retStr.ToString();
 						retStr.Length = 0;
 						if (fileName.Equals("brent.wav"))
-							result = preMciSendString(@"open " + currentdir + " type " + mciOpenType + " alias Brent" + fileName, retStr, 0, IntPtr.Zero);
+							result = preMciSendString(@"open " + wavPath + " type " + mciOpenType + " alias Brent" + fileName, retStr, 0, IntPtr.Zero);
 						else
-							result = preMciSendString(@"open " + currentdir + " type " + mciOpenType + " alias Brent" + fileName, retStr, 0, IntPtr.Zero);
+							result = preMciSendString(@"open " + wavPath + " type " + mciOpenType + " alias Brent" + fileName, retStr, 0, IntPtr.Zero);
 						openedWavs.Add(fileName);
 					}
 					//Random pitch and volume
@@ -787,11 +787,11 @@ namespace FurnaceFun1
 			if (bkfont == null)
 				return;
 			var graphicPoint = new PointF(0, 0);
-			var pen = new SolidBrush(Color.Black);
+			var brush = new SolidBrush(Color.Black);
 			e.Graphics.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
-			var somestring = "SEARCH STRING: " + searchString;
+			var searchText = "SEARCH STRING: " + searchString;
 			var stringFormat = new StringFormat();
-			pen.Color = deathSquareMod ? Color.Red : (searchForAnswers ? Color.Purple : Color.Black);
+			brush.Color = deathSquareMod ? Color.Red : (searchForAnswers ? Color.Purple : Color.Black);
 			if (compactMode == false)
 				stringFormat.Alignment = StringAlignment.Near;
 			else
@@ -799,7 +799,7 @@ namespace FurnaceFun1
 				stringFormat.Alignment = StringAlignment.Center;
 				graphicPoint.X = panel2.Width / 2;
 			}
-			e.Graphics.DrawString(somestring, bkfont, pen, graphicPoint, stringFormat);
+			e.Graphics.DrawString(searchText, bkfont, brush, graphicPoint, stringFormat);
 		}
 
 		void UpdateUnderline()
