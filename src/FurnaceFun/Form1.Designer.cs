@@ -293,7 +293,7 @@ namespace FurnaceFun1
 						for (int x = 0; x < 3; x++)
 						{
 							graphicPoint.X += horspacing;
-							questionOrAnswer = string.Format(new CultureInfo("en-US"), "{0,35}:{1:0.0}", answers[y][x], (float)counters[y][x] / (float)validPatternCount * 100);
+							questionOrAnswer = string.Format(new CultureInfo("en-US"), "{0,35}:{1:0.0}", answers[y][x], (float)counters[y][x] / validPatternCount * 100);
 							brush.Color = getItemColor(y, x);
 							bufferGraphics.DrawString(questionOrAnswer.ToUpper(), bkfont, brush, graphicPoint, stringFormat);
 						}
@@ -404,12 +404,12 @@ namespace FurnaceFun1
 			if (correct)
 			{
 				button6.Focus();
-				SendMessage(button6.Handle, 0x0100, (IntPtr)32, (IntPtr)37355533);
+				SendMessage(button6.Handle, MessageFilter.WM_KEYDOWN, (IntPtr)Keys.Space, (IntPtr)37355533);
 			}
 			else
 			{
 				button7.Focus();
-				SendMessage(button7.Handle, 0x0100, (IntPtr)32, (IntPtr)37355533);
+				SendMessage(button7.Handle, MessageFilter.WM_KEYDOWN, (IntPtr)Keys.Space, (IntPtr)37355533);
 			}
 			supressNextMakeAllControlsLoseFocus = true;
 		}
@@ -826,7 +826,7 @@ namespace FurnaceFun1
 			if (displayQuestions)
 				tmp = questions[markedQuestion];
 			else
-				tmp = string.Format(new CultureInfo("en-US"), "{0}:{1:0.0}", answers[markedQuestion][y], (float)counters[markedQuestion][y] / (float)validPatternCount * 100);
+				tmp = string.Format(new CultureInfo("en-US"), "{0}:{1:0.0}", answers[markedQuestion][y], (float)counters[markedQuestion][y] / validPatternCount * 100);
 			tmp = tmp.ToUpper();
 			int measuredWidth = (int)bogusGraphics.MeasureString(tmp, bkfont).Width - 6;
 			panel3.Width = measuredWidth;
@@ -948,7 +948,7 @@ namespace FurnaceFun1
 
 		void textBox1_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (e.KeyValue == (char)Keys.Enter)
+			if (e.KeyCode == Keys.Enter)
 			{
 				textBox1.Text = "";
 				e.SuppressKeyPress = true;

@@ -5,7 +5,7 @@ namespace FurnaceFun1
 	//Keyboard input for the whole program, off while the pattern box has the focus
 	public class MessageFilter : IMessageFilter
 	{
-		const int WM_KEYDOWN = 0x0100;
+		public const int WM_KEYDOWN = 0x0100;
 		Form1 form;
 		public bool Enabled = true;
 
