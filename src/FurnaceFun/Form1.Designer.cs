@@ -696,10 +696,7 @@ namespace FurnaceFun1
 						GetShortPathName(wavPath, retStr, retStr.Capacity);
 						wavPath = retStr.ToString();
 						retStr.Length = 0;
-						if (fileName.Equals("brent.wav"))
-							result = preMciSendString(@"open " + wavPath + " type " + mciOpenType + " alias Brent" + fileName, retStr, 0, IntPtr.Zero);
-						else
-							result = preMciSendString(@"open " + wavPath + " type " + mciOpenType + " alias Brent" + fileName, retStr, 0, IntPtr.Zero);
+						result = preMciSendString(@"open " + wavPath + " type " + mciOpenType + " alias Brent" + fileName, retStr, 0, IntPtr.Zero);
 						openedWavs.Add(fileName);
 					}
 					//Random pitch and volume
